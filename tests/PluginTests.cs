@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Each test loads the plugin as the loader does and destroys its object at its end.
+public class PluginTests : IDisposable
+{
+    readonly StringWriter log = new();
+    readonly GameObject host = new("BepInEx");
+    readonly GameObject potion = Item("Love Potion");
+    readonly GameObject ring = new("Ring");
+
+    public PluginTests()
+    {
+        Console.SetOut(log);
+        host.AddComponent<ILovePotion.ILovePotion>();
+    }
+
+    public void Dispose() => UnityEngine.Object.Destroy(host);
+
+    static GameObject Item(string name)
+    {
+        var item = new GameObject(name);
+        item.AddComponent<ValuableLovePotion>();
+        return item;
+    }
+
+    static LevelValuables Preset(string name, List<GameObject> small, List<GameObject> medium = null) =>
+        new() { name = name, small = small, medium = medium ?? [], big = [] };
+
+    // One level for each preset.
+    static List<LevelValuables> Play(params LevelValuables[] presets)
+    {
+        RunManager.instance = new() { levels = [.. presets.Select(preset => new Level { name = "Manor", ValuablePresets = [preset] })] };
+        MonoBehaviour.PlayFrame();
+        return RunManager.instance.levels[0].ValuablePresets;
+    }
+
+    [Fact]
+    public void PotionOfFirstWizardPresetGoesToEverySmallList()
+    {
+        var plain = Preset("Valuables", null);
+        var empty = Preset("Wizard Empty", [ring]);
+        var tower = Preset("TOWER wizard", [], [potion]);
+        var later = Preset("Wizard", [Item("Love Potion 2")]);
+        Play(plain, empty, tower, later);
+        Assert.Contains("ILovePotion loaded.", log.ToString());
+        Assert.Null(plain.small);
+        Assert.Equal([ring, potion], empty.small);
+        Assert.Equal([potion], tower.small);
+        Assert.Equal([later.small[0], potion], later.small);
+    }
+
+    [Fact]
+    public void SceneLoadAddsAgainWithoutDuplicatesUntilDestroyed()
+    {
+        var presets = Play(Preset("Wizard", [potion]));
+        presets.Add(Preset("Valuables", []));
+        SceneManager.LoadScene("Level");
+        MonoBehaviour.PlayFrame();
+        Assert.Equal([potion], presets[0].small);
+        Assert.Equal([potion], presets[1].small);
+        UnityEngine.Object.Destroy(host);
+        presets.Add(Preset("Valuables", []));
+        SceneManager.LoadScene("Level");
+        MonoBehaviour.PlayFrame();
+        Assert.Empty(presets[2].small);
+    }
+
+    [Fact]
+    public void WithoutWizardPotionWarnsAndChangesNothing()
+    {
+        var wizard = Preset("Wizard", [ring]);
+        var plain = Preset("Valuables", [potion]);
+        Play(wizard, plain);
+        Assert.Contains("ValuableLovePotion prefab not found in any 'Wizard' preset.", log.ToString());
+        Assert.Equal([ring], wizard.small);
+        Assert.Equal([potion], plain.small);
+    }
+}
