@@ -2,11 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using HarmonyLib;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Each test loads the plugin as the loader does and destroys its object at its end.
+// Each test loads the plugin as the loader does, then destroys its object and undoes its patches.
 public class PluginTests : IDisposable
 {
     readonly StringWriter log = new();
@@ -20,7 +21,11 @@ public class PluginTests : IDisposable
         host.AddComponent<ILovePotion.ILovePotion>();
     }
 
-    public void Dispose() => UnityEngine.Object.Destroy(host);
+    public void Dispose()
+    {
+        UnityEngine.Object.Destroy(host);
+        new Harmony("tests").UnpatchAll("Tornemex.ILovePotion");
+    }
 
     static GameObject Item(string name)
     {
@@ -80,5 +85,12 @@ public class PluginTests : IDisposable
         Assert.Contains("ValuableLovePotion prefab not found in any 'Wizard' preset.", log.ToString());
         Assert.Equal([ring], wizard.small);
         Assert.Equal([potion], plain.small);
+    }
+
+    [Fact]
+    public void PlayerControllerStartLogsPrefixThenPostfix()
+    {
+        new GameObject("Player").AddComponent<PlayerController>();
+        Assert.EndsWith("PlayerController Start Prefix\n[Debug: ILovePotion] PlayerController Start Postfix\n", log.ToString());
     }
 }
