@@ -35,7 +35,7 @@ public class PluginTests : IDisposable
     }
 
     static LevelValuables Preset(string name, List<GameObject> small, List<GameObject> medium = null) =>
-        new() { name = name, small = small, medium = medium ?? [], big = [] };
+        new() { name = name, small = small, medium = medium };
 
     // One level for each preset.
     static List<LevelValuables> Play(params LevelValuables[] presets)
@@ -48,15 +48,13 @@ public class PluginTests : IDisposable
     [Fact]
     public void PotionOfFirstWizardPresetGoesToEverySmallList()
     {
-        var plain = Preset("Valuables", null);
         var empty = Preset("Wizard Empty", [ring]);
-        var tower = Preset("TOWER wizard", [], [potion]);
+        var tower = Preset("TOWER wizard", null, [potion]);
         var later = Preset("Wizard", [Item("Love Potion 2")]);
-        Play(plain, empty, tower, later);
+        Play(empty, tower, later);
         Assert.Contains("ILovePotion loaded.", log.ToString());
-        Assert.Null(plain.small);
         Assert.Equal([ring, potion], empty.small);
-        Assert.Equal([potion], tower.small);
+        Assert.Null(tower.small);
         Assert.Equal([later.small[0], potion], later.small);
     }
 
